@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Web;
 
+namespace VelviDex.COM
+{
 	/// <summary>
 	/// mess 的摘要说明。
 	/// </summary>
@@ -158,7 +160,26 @@ using System.Web;
             this._size = (int)font.Size;
             this._B = font.Bold;
             this._U = font.Underline;
-            this._color = string.Format("#{0:X}{1:X}{2:X}", this._rtfcolor.R, this._rtfcolor.G, this._rtfcolor.B);
+            this._color = string.Format("#{0:X2}{1:X2}{2:X2}", this._rtfcolor.R, this._rtfcolor.G, this._rtfcolor.B);
+        }
+        /// <summary>
+        /// 解析服务器传回的消息, 一行一条: writer|reader|color|mess|size|B|U|messType|time
+        /// </summary>
+        /// <returns>没有消息时返回 null</returns>
+        public static mess[] Parse(string s)
+        {
+            if (s == null || s.Trim().Length == 0)
+            {
+                return null;
+            }
+            string[] lines = s.Trim().Split('\n');
+            mess[] res = new mess[lines.Length];
+            for (int i = 0; i < lines.Length; i++)
+            {
+                string[] f = lines[i].Trim('\r').Split('|');
+                res[i] = new mess(f[0], f[1], f[2], f[3], int.Parse(f[4]), bool.Parse(f[5]), bool.Parse(f[6]), (MessType)int.Parse(f[7]), DateTime.Parse(f[8]));
+            }
+            return res;
         }
         private string ColorToHtmlcolor(Color c)
         {
@@ -263,3 +284,4 @@ using System.Web;
             }
         }
     }
+}

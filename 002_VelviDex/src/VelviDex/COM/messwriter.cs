@@ -35,7 +35,7 @@ namespace VelviDex.COM
             _rTextBox.AppendText("[" + string.Format("{0:D}",m.Time) +"]"+ "\n");
             _rTextBox.SelectionColor = m.rtfColor;
             _rTextBox.SelectionFont = m.rtffontstyle;
-            _rTextBox.AppendText(q + "\r");
+            _rTextBox.AppendText(q + "\n");
         }
         internal void sendtoScreen(mess[] ms)
         {

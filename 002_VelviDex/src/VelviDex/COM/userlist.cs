@@ -87,8 +87,7 @@ namespace VelviDex.COM
         }
         private user[] Xuserlist(user[] luser, user[] suser)
         {
-            int len = luser.Length - suser.Length;
-            user[] res = new user[len];
+            user[] res = new user[luser.Length];
             int p = 0;
             bool IsExsit;
             foreach (user lu in luser)
@@ -108,7 +107,61 @@ namespace VelviDex.COM
                     p++;
                 }
             }
+            Array.Resize(ref res, p);
             return res;
+        }
+        /// <summary>
+        /// 与上一次的用户列表比较: 有客户进入、离开或状态改变时返回 true,
+        /// 并把进入和离开的客户写成系统消息放入 messlist
+        /// </summary>
+        /// <param name="arr">ListClient 传回的用户列表</param>
+        internal bool isHasChange(string[] arr)
+        {
+            user[] newlist = builtuserlistfromstringarr(arr == null ? new string[0] : arr);
+            user[] oldlist = _userlist == null ? new user[0] : _userlist;
+            user[] comein = Xuserlist(newlist, oldlist);
+            user[] goout = Xuserlist(oldlist, newlist);
+            bool changed = comein.Length > 0 || goout.Length > 0;
+            foreach (user nu in newlist)
+            {
+                foreach (user ou in oldlist)
+                {
+                    if (nu.charid == ou.charid && (nu.status != ou.status || nu.hasConn != ou.hasConn))
+                    {
+                        changed = true;
+                    }
+                }
+            }
+            _messlist = new mess[comein.Length + goout.Length];
+            int i = 0;
+            foreach (user u in comein)
+            {
+                _messlist[i++] = new mess("客户 " + u.username + " 进入等待对话");
+            }
+            foreach (user u in goout)
+            {
+                _messlist[i++] = new mess("客户 " + u.username + " 已经离开");
+            }
+            _userlist = newlist;
+            _haveuser = newlist.Length > 0;
+            return changed;
+        }
+        /// <summary>
+        /// 检测对话用户是否有新消息, 有则把提示放入 NewMess
+        /// </summary>
+        /// <param name="charid"></param>
+        internal bool checkNewMess(int charid)
+        {
+            _aboutNewMessList = new mess[0];
+            foreach (user u in _userlist)
+            {
+                if (u.charid == charid && u.hasNewMess)
+                {
+                    _aboutNewMessList = new mess[] { new mess("客户 " + u.username + " 有新消息") };
+                    return true;
+                }
+            }
+            return false;
         }
         /// <summary>
         /// 是否激活连线（按钮颜色的改变）

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using VelviDex;
+using VelviDex.TradCH;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>drives the program's forms as a user would: their private members by name, the message
+/// loop, and the modal dialogs (login, message boxes, file dialogs) that open on the way</summary>
+static class ui
+{
+	const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+	static ui()
+	{
+		// Mono's System.Web, once loaded outside a web host, answers the settings from the host
+		// program's config, here the test host's: keep this assembly's own (tests.dll.config)
+		FieldInfo settings = typeof(ConfigurationSettings).GetField("config", BindingFlags.NonPublic | BindingFlags.Static);
+		FieldInfo manager = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+		Assert.NotNull(ConfigurationSettings.AppSettings["UPLOADURI"]);
+		object s = settings.GetValue(null), m = manager.GetValue(null);
+		RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
+		settings.SetValue(null, s);
+		manager.SetValue(null, m);
+	}
+
+	public static T get<T>(object o, string name)
+	{
+		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, all | BindingFlags.DeclaredOnly);
+			if (f != null) return (T)f.GetValue(o);
+		}
+		return (T)o.GetType().GetProperty(name, all).GetValue(o, null);
+	}
+
+	public static void set(object o, string name, object v)
+	{
+		o.GetType().GetField(name, all).SetValue(o, v);
+	}
+
+	/// <summary>calls an event handler or other private method</summary>
+	public static void call(object o, string name, params object[] args)
+	{
+		try
+		{
+			o.GetType().GetMethod(name, all).Invoke(o, args);
+		}
+		catch (TargetInvocationException e)
+		{
+			throw e.InnerException;
+		}
+	}
+
+	public static void click(object o, string handler)
+	{
+		call(o, handler, o, EventArgs.Empty);
+	}
+
+	/// <summary>runs the message loop until cond holds</summary>
+	public static void pump(Func<bool> cond, int seconds = 20)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!cond())
+		{
+			Assert.True(DateTime.Now < end, "timed out");
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(50);
+		}
+	}
+
+	/// <summary>the texts of the message boxes that were closed</summary>
+	public static List<string> messages = new List<string>();
+
+	static Timer watcher;
+	static List<KeyValuePair<System.Type, Action<Form>>> answers = new List<KeyValuePair<System.Type, Action<Form>>>();
+
+	/// <summary>answers the next dialog of that type when it opens; message boxes are always closed</summary>
+	public static void on<T>(Action<T> act) where T : Form
+	{
+		answers.Add(new KeyValuePair<System.Type, Action<Form>>(typeof(T), f => act((T)f)));
+		watch();
+	}
+
+	public static void watch()
+	{
+		if (watcher != null) return;
+		watcher = new Timer();
+		watcher.Interval = 100;
+		watcher.Tick += delegate
+		{
+			foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? Cast(Application.OpenForms) : new Form[0]))
+			{
+				if (!f.Visible || !f.Modal) continue;
+				if (f.GetType().Name == "MessageBoxForm")
+				{
+					messages.Add(get<string>(f, "msgbox_text"));
+					f.Close();
+					continue;
+				}
+				int i = answers.FindIndex(a => a.Key.IsInstanceOfType(f));
+				if (i < 0) continue;
+				Action<Form> act = answers[i].Value;
+				answers.RemoveAt(i);
+				act(f);
+			}
+		};
+		watcher.Start();
+	}
+
+	static IEnumerable<Form> Cast(FormCollection forms)
+	{
+		foreach (Form f in forms) yield return f;
+	}
+
+	/// <summary>opens the main window as the program does, logging in through the login dialog</summary>
+	public static TalreNixMain open(string webid, string agent, string password)
+	{
+		on<login>(l =>
+		{
+			get<TextBox>(l, "webidBox").Text = webid;
+			get<TextBox>(l, "usernameBox").Text = agent;
+			get<TextBox>(l, "passwordBox").Text = password;
+			click(l, "button1_Click");
+		});
+		TalreNixMain main = new TalreNixMain();
+		main.Show();
+		return main;
+	}
+
+	/// <summary>stops the main window's polling and drops it without ending the agent's session</summary>
+	public static void quit(TalreNixMain main)
+	{
+		get<System.Threading.Timer>(get<object>(main, "bS"), "timer1").Dispose();
+		main.Dispose();
+	}
+
+	/// <summary>a new chat of a browsing visitor of the site, waiting for an agent</summary>
+	public static int newchat(string webid, string guest)
+	{
+		Assert.True(new VelviDex.TradCL.CLService().callGuest(webid, guest, "", ""));
+		int charid = 0;
+		foreach (string s in new CHService().ListClient(webid, ""))
+		{
+			string[] f = s.Split('|');
+			if (f[0] == guest) charid = Math.Max(charid, int.Parse(f[2]));
+		}
+		return charid;
+	}
+}
