@@ -1,16 +1,53 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VelviDex;
 using VelviDex.COM;
 using VelviDex.TradCH;
+using VelviDex.TradCS;
 using Xunit;
 
+/// <summary>the agent's chat jobs in the main window, against the chat server stand-in</summary>
 public class client
 {
+	CHService ch;
+
 	public client()
 	{
 		ui.watch();
+		ch = new CHService();
+	}
+
+	/// <summary>waits until the main window's 在线客户 tab lists the chat</summary>
+	static ListViewItem listed(TalreNixMain main, int charid)
+	{
+		ui.get<TabControl>(main, "tabControl1").SelectedIndex = 1;
+		ListView list = ui.get<ListView>(main, "listView1");
+		ListViewItem item = null;
+		ui.pump(() => (item = Array.Find(Items(list), i => i.SubItems[1].Text == charid.ToString())) != null);
+		return item;
+	}
+
+	/// <summary>takes the chat as the context menu's 接受用户 does</summary>
+	static void take(TalreNixMain main, int charid)
+	{
+		listed(main, charid).Selected = true;
+		ui.click(main, "menuItem8_Click");
+		Assert.Equal(charid, main.charid);
+	}
+
+	static ListViewItem[] Items(ListView list)
+	{
+		ListViewItem[] items = new ListViewItem[list.Items.Count];
+		list.Items.CopyTo(items, 0);
+		return items;
+	}
+
+	mess last(int charid)
+	{
+		mess[] all = mess.Parse(ch.ReadAllMsgw(charid));
+		return all[all.Length - 1];
 	}
 
 	[Fact]
@@ -29,5 +66,188 @@ public class client
 		{
 			ui.quit(main);
 		}
+	}
+
+	[Fact]
+	public void login_refuses_a_wrong_password_and_an_empty_field()
+	{
+		login l = new login();
+		l.Show();
+		ui.get<TextBox>(l, "webidBox").Text = "1001";
+		ui.get<TextBox>(l, "usernameBox").Text = "kefu1";
+		ui.get<TextBox>(l, "passwordBox").Text = "wrong";
+		ui.click(l, "button1_Click");
+		Assert.Equal("客服名称或密码错误!", ui.messages[ui.messages.Count - 1]);
+		ui.get<TextBox>(l, "passwordBox").Text = "";
+		ui.click(l, "button1_Click");
+		Assert.Equal("站点编号、客服名称和密码都不能为空!", ui.messages[ui.messages.Count - 1]);
+		Assert.Equal(DialogResult.None, l.DialogResult);
+		l.Dispose();
+	}
+
+	[Fact]
+	public void waiting_chats_are_listed_and_the_minimised_window_alerts()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			int charid = ui.newchat("1001", "guest1001a");
+			RichTextBox transcript = ui.get<RichTextBox>(main, "richTextBox1");
+			Assert.Equal("邀请中", listed(main, charid).SubItems[2].Text);
+			Assert.Contains("客户 guest1001a 进入等待对话", transcript.Text);
+			bool alerted = false;
+			ui.on<alert>(a => { alerted = true; ui.get<Button>(a, "button1").PerformClick(); });
+			main.WindowState = FormWindowState.Minimized;
+			ui.pump(() => false, 2);
+			Assert.Equal(FormWindowState.Minimized, main.WindowState);
+			ui.newchat("1001", "guest1001b");
+			ui.pump(() => alerted && main.WindowState == FormWindowState.Normal);
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void taking_a_chat_shows_the_visitors_messages_in_their_colours()
+	{
+		Assert.True(new CSService { Url = ch.Url.Replace("CHService", "CSService") }.CustSer_start("1001", "kefu1", "111111", ""));
+		TalreNixMain main = ui.open("1001", "kefu2", "222222");
+		try
+		{
+			int charid = ui.newchat("1001", "guest1001c");
+			Assert.True(ch.WriteMsg(charid, "guest1001c", "#FF0000", 12, true, false, "红色的问候", 0, 0));
+			take(main, charid);
+			Assert.False(ch.receiveClient(charid, "kefu1", "1001"));
+			RichTextBox transcript = ui.get<RichTextBox>(main, "richTextBox1");
+			ui.pump(() => transcript.Text.Contains("红色的问候"));
+			transcript.Select(transcript.Text.IndexOf("红色的问候"), 2);
+			Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), transcript.SelectionColor.ToArgb());
+			Assert.True(transcript.SelectionFont.Bold);
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void a_message_is_sent_in_the_agents_font_and_colour_and_an_empty_one_refused()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			int charid = ui.newchat("1001", "guest1001a");
+			take(main, charid);
+			ui.set(main, "currentColor", Color.Red);
+			ui.set(main, "currentFont", new Font("Tahoma", 14, FontStyle.Bold));
+			ui.get<RichTextBox>(main, "sendBox").Text = "hello 访客";
+			ui.click(main, "button1_Click");
+			mess m = last(charid);
+			Assert.Equal("hello 访客", System.Web.HttpUtility.UrlDecode(m.Mess));
+			Assert.Equal("kefu1", m.writer);
+			Assert.Equal("#FF0000", m.color);
+			Assert.True(m.B);
+			Assert.Contains("hello 访客", ui.get<RichTextBox>(main, "richTextBox1").Text);
+			Assert.Equal("", ui.get<RichTextBox>(main, "sendBox").Text);
+			int sent = mess.Parse(ch.ReadAllMsgw(charid)).Length;
+			ui.click(main, "button1_Click");
+			Assert.Equal("不能发送空消息!", ui.messages[ui.messages.Count - 1]);
+			Assert.Equal(sent, mess.Parse(ch.ReadAllMsgw(charid)).Length);
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void a_canned_reply_is_sent_by_double_click()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			int charid = ui.newchat("1001", "guest1001b");
+			take(main, charid);
+			TreeView tree = ui.get<TreeView>(main, "treeView2");
+			tree.SelectedNode = tree.Nodes[1].Nodes[0];
+			ui.click(main, "treeView2_DoubleClick");
+			Assert.Equal("请提供您的订单号。", System.Web.HttpUtility.UrlDecode(last(charid).Mess));
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void a_web_page_is_sent_to_the_current_chat_and_an_empty_address_refused()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			int charid = ui.newchat("1001", "guest1001c");
+			take(main, charid);
+			websender empty = new websender(charid, "kefu1");
+			empty.Show();
+			ui.get<TextBox>(empty, "urlBox").Text = "";
+			ui.click(empty, "button1_Click");
+			Assert.Equal("网页地址不能为空!", ui.messages[ui.messages.Count - 1]);
+			empty.Dispose();
+			ui.on<websender>(w =>
+			{
+				ui.get<TextBox>(w, "urlBox").Text = "http://shop.example/item.html";
+				ui.click(w, "button1_Click");
+			});
+			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
+			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[5]));
+			mess m = last(charid);
+			Assert.Equal(MessType.WebMess, m.messType);
+			Assert.Equal("http://shop.example/item.html", System.Web.HttpUtility.UrlDecode(m.Mess));
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void browsing_visitors_are_listed_and_a_double_click_invites_one()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			ui.get<TabControl>(main, "tabControl2").SelectedIndex = 1;
+			ListView guests = null;
+			ui.pump(() => (guests = ui.get<ListView>(main, "lvOnlineGuest")) != null && guests.Items.Count == 3);
+			Assert.Equal("guest1001c", guests.Items[2].SubItems[7].Text);
+			int before = ch.ListClient("1001", "kefu1").Length;
+			guests.Items[2].Selected = true;
+			ui.click(main, "lvOnlineGuest_DoubleClick");
+			string[] now = ch.ListClient("1001", "kefu1");
+			Assert.Equal(before + 1, now.Length);
+			Assert.StartsWith("guest1001c|False|", now[now.Length - 1]);
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+}
+
+[Collection("last")]
+public class closing
+{
+	[Fact]
+	public void closing_the_main_window_ends_the_agents_session()
+	{
+		ui.watch();
+		TalreNixMain main = ui.open("1002", "service", "333333");
+		int charid = ui.newchat("1002", "guest1002a");
+		main.Close();
+		Assert.True(main.IsDisposed);
+		Assert.False(new CHService().receiveClient(charid, "service", "1002"));
 	}
 }

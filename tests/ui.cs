@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Configuration;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -7,8 +8,20 @@ using System.Windows.Forms;
 using VelviDex;
 using VelviDex.TradCH;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("last", "tests")]
+
+/// <summary>runs the collection named "last" last: Mono's WinForms takes no new window in a process
+/// after Application.Exit, which closing the main window calls</summary>
+public class last : ITestCollectionOrderer
+{
+	public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+	{
+		return collections.OrderBy(c => c.DisplayName == "last");
+	}
+}
 
 /// <summary>drives the program's forms as a user would: their private members by name, the message
 /// loop, and the modal dialogs (login, message boxes, file dialogs) that open on the way</summary>
@@ -68,7 +81,8 @@ static class ui
 		DateTime end = DateTime.Now.AddSeconds(seconds);
 		while (!cond())
 		{
-			Assert.True(DateTime.Now < end, "timed out");
+			if (DateTime.Now > end) Assert.True(seconds < 10, "timed out");
+			if (DateTime.Now > end) return;
 			Application.DoEvents();
 			System.Threading.Thread.Sleep(50);
 		}

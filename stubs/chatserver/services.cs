@@ -62,7 +62,7 @@ namespace chatserver
 		{
 			lock (store.data)
 			{
-				DataRow[] chats = store.rows("chat", "webid=" + store.q(webid) + " and (custser='' or custser=" + store.q(username) + ")");
+				DataRow[] chats = store.data.Tables["chat"].Select("webid=" + store.q(webid) + " and (custser='' or custser=" + store.q(username) + ")", "charid");
 				string[] res = new string[chats.Length];
 				for (int i = 0; i < chats.Length; i++)
 				{

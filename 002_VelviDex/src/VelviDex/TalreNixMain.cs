@@ -1054,7 +1054,8 @@ namespace VelviDex
 			//如果退出客服系列将会取消队列
 			e.Cancel =false;
 			// e.Cancel stays false, so the window closes either way. Application.Exit is reached
-			// only when the server confirms that the session has ended.
+			// only when the server confirms that the session has ended; it closes this window again.
+			this.Closing-=new System.ComponentModel.CancelEventHandler(this.TalreNixMain_Closing);
 			if(ch.CustSer_end(_webid,_username))
 				Application.Exit();
 			else
