@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using VelviDex;
 using VelviDex.COM;
@@ -119,6 +120,7 @@ public class client
 			int charid = ui.newchat("1001", "guest1001c");
 			Assert.True(ch.WriteMsg(charid, "guest1001c", "#FF0000", 12, true, false, "红色的问候", 0, 0));
 			take(main, charid);
+			Assert.Equal("交谈进行中....", ui.get<StatusBar>(main, "statusBar1").Panels[1].Text);
 			Assert.False(ch.receiveClient(charid, "kefu1", "1001"));
 			RichTextBox transcript = ui.get<RichTextBox>(main, "richTextBox1");
 			ui.pump(() => transcript.Text.Contains("红色的问候"));
@@ -140,8 +142,10 @@ public class client
 		{
 			int charid = ui.newchat("1001", "guest1001a");
 			take(main, charid);
-			ui.set(main, "currentColor", Color.Red);
-			ui.set(main, "currentFont", new Font("Tahoma", 14, FontStyle.Bold));
+			FontDialog font = ui.get<FontDialog>(main, "fontDialog");
+			ui.dialog(font, () => { font.Font = new Font("Tahoma", 14, FontStyle.Bold); font.Color = Color.Red; }, "okButton");
+			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
+			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[1]));
 			ui.get<RichTextBox>(main, "sendBox").Text = "hello 访客";
 			ui.click(main, "button1_Click");
 			mess m = last(charid);
@@ -205,6 +209,55 @@ public class client
 			mess m = last(charid);
 			Assert.Equal(MessType.WebMess, m.messType);
 			Assert.Equal("http://shop.example/item.html", System.Web.HttpUtility.UrlDecode(m.Mess));
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void a_file_is_uploaded_to_UPLOADURI_and_sent_as_a_file_message()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			int charid = ui.newchat("1001", "guest1001a");
+			take(main, charid);
+			string upload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_quavaTia/example/upload");
+			int before = Directory.GetFiles(upload, "*.rar").Length;
+			string path = Path.Combine(Path.GetTempPath(), "报价单.rar");
+			File.WriteAllText(path, "quote");
+			ui.file(ui.get<OpenFileDialog>(main, "openFileDialog"), path);
+			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
+			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[6]));
+			Assert.Equal(before + 1, Directory.GetFiles(upload, "*.rar").Length);
+			mess m = last(charid);
+			Assert.Equal(MessType.FileMess, m.messType);
+			Assert.EndsWith("/报价单.rar", System.Web.HttpUtility.UrlDecode(m.Mess));
+			Assert.Contains("向用户传送文件:报价单.rar", ui.get<RichTextBox>(main, "richTextBox1").Text);
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
+	[Fact]
+	public void the_transcript_is_saved_as_rtf()
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			ui.get<RichTextBox>(main, "richTextBox1").Text = "hello from kefu1";
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rtf");
+			ui.file(ui.get<SaveFileDialog>(main, "saveFileDialog"), path);
+			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
+			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[3]));
+			RichTextBox saved = new RichTextBox();
+			saved.LoadFile(path);
+			Assert.StartsWith("{\\rtf", File.ReadAllText(path));
+			Assert.Equal("hello from kefu1", saved.Text.Trim());
 		}
 		finally
 		{

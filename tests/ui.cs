@@ -62,7 +62,9 @@ static class ui
 	{
 		try
 		{
-			o.GetType().GetMethod(name, all).Invoke(o, args);
+			System.Type t = o.GetType();
+			while (t.GetMethod(name, all | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+			t.GetMethod(name, all | BindingFlags.DeclaredOnly).Invoke(o, args);
 		}
 		catch (TargetInvocationException e)
 		{
@@ -130,6 +132,23 @@ static class ui
 	static IEnumerable<Form> Cast(FormCollection forms)
 	{
 		foreach (Form f in forms) yield return f;
+	}
+
+	/// <summary>answers the common dialog's next showing: fills it, then presses the button</summary>
+	public static void dialog(CommonDialog d, Action fill, string button)
+	{
+		answers.Add(new KeyValuePair<System.Type, Action<Form>>(typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic), f =>
+		{
+			fill();
+			get<Button>(d, button).PerformClick();
+		}));
+		watch();
+	}
+
+	/// <summary>answers the file dialog's next showing with that file</summary>
+	public static void file(FileDialog d, string path)
+	{
+		dialog(d, () => get<ComboBox>(d, "fileNameComboBox").Text = path, "openSaveButton");
 	}
 
 	/// <summary>opens the main window as the program does, logging in through the login dialog</summary>

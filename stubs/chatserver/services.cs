@@ -172,11 +172,11 @@ namespace chatserver
 		{
 			lock (store.data)
 			{
-				DataRow[] on = store.rows("custser", "webid=" + store.q(webid) + " and online=true");
+				string[] on = Array.ConvertAll(store.rows("custser", "webid=" + store.q(webid) + " and online=true"), r => (string)r["username"]);
 				store.replace(webid, ds.Tables["custser"]);
 				foreach (DataRow r in store.rows("custser", "webid=" + store.q(webid)))
 				{
-					r["online"] = Array.Exists(on, o => (string)o["username"] == (string)r["username"]);
+					r["online"] = Array.IndexOf(on, (string)r["username"]) >= 0;
 				}
 				return true;
 			}

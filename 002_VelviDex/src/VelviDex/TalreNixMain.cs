@@ -947,7 +947,7 @@ namespace VelviDex
 							return ;
 						}
 						//只显示发送客户文件成功共享给客服一份
-						string[] v = textboxfilename.Split(Convert.ToChar("\\"));
+						string[] v = textboxfilename.Split('\\','/');
 						mess tempM = new mess("向用户传送文件:"+v[v.Length-1]);
 						//从上传的服务器路径
 						string urlPath = "http://files.example/chatfiles/TempFilse/"+v[v.Length-1];
