@@ -87,6 +87,16 @@ public class client
 	}
 
 	[Fact]
+	public void cancelling_the_login_ends_no_session()
+	{
+		TalreNixMain main = new TalreNixMain();
+		int shown = ui.messages.Count;
+		ui.call(main, "TalreNixMain_Closing", main, new CancelEventArgs());
+		Assert.Equal(shown, ui.messages.Count);
+		main.Dispose();
+	}
+
+	[Fact]
 	public void waiting_chats_are_listed_and_the_minimised_window_alerts()
 	{
 		TalreNixMain main = ui.open("1001", "kefu1", "111111");
@@ -146,8 +156,9 @@ public class client
 			ui.dialog(font, () => { font.Font = new Font("Tahoma", 14, FontStyle.Bold); font.Color = Color.Red; }, "okButton");
 			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
 			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[1]));
-			ui.get<RichTextBox>(main, "sendBox").Text = "hello 访客";
-			ui.click(main, "button1_Click");
+			RichTextBox sendBox = ui.get<RichTextBox>(main, "sendBox");
+			sendBox.Text = "hello 访客";
+			ui.call(main, "sendBox_KeyDown", sendBox, new KeyEventArgs(Keys.Enter));
 			mess m = last(charid);
 			Assert.Equal("hello 访客", System.Web.HttpUtility.UrlDecode(m.Mess));
 			Assert.Equal("kefu1", m.writer);

@@ -422,6 +422,7 @@ namespace VelviDex
 			this.sendBox.Name = "sendBox";
 			this.sendBox.Size = new System.Drawing.Size(565, 80);
 			this.sendBox.TabIndex = 6;
+			this.sendBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.sendBox_KeyDown);
 			this.sendBox.Text = "";
 			// 
 			// panel1
@@ -651,6 +652,7 @@ namespace VelviDex
 				{
 					this._webid=loginui.webid;
 					this._username=loginui.username;
+					this._islogin=true;
 					loginui.Close();
 				}
 		
@@ -770,6 +772,8 @@ namespace VelviDex
 
 		private void bS_onUserlistDatato(string[] userlist)
 		{//这个方法接受每一个5秒传回来的用户列表
+			// The service's callback arrives on a pool thread; the controls are touched on the form's thread.
+			if(this.InvokeRequired){this.Invoke(new VelviDex.COM.server.writeUserlisttoControl(bS_onUserlistDatato),new object[]{userlist});return;}
 
 			// The list is rebuilt, and the agent alerted, only when CLlist reports a change since
 			// the last poll.
@@ -878,6 +882,7 @@ namespace VelviDex
 		private void bS_onMesslistDatato(mess[] messlist)
 		{	
 			if(messlist==null) return ;
+			if(this.InvokeRequired){this.Invoke(new VelviDex.COM.server.writeMesslisttoControl(bS_onMesslistDatato),new object[]{messlist});return;}
 			messWriter.sendtoScreen(messlist);
 		}
 		private void toolbar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
@@ -1056,6 +1061,8 @@ namespace VelviDex
 			// e.Cancel stays false, so the window closes either way. Application.Exit is reached
 			// only when the server confirms that the session has ended; it closes this window again.
 			this.Closing-=new System.ComponentModel.CancelEventHandler(this.TalreNixMain_Closing);
+			// Cancelling the login leaves no agent's session to end.
+			if(!_islogin) return;
 			if(ch.CustSer_end(_webid,_username))
 				Application.Exit();
 			else
@@ -1196,6 +1203,16 @@ namespace VelviDex
 			catch(Exception ee)
 			{
 				Err.bugRecorder.debug("主动邀请一个客户"+ee.Message);
+			}
+		}
+
+		private void sendBox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			// Under Mono the multi-line box keeps Enter from the form's AcceptButton.
+			if(e.KeyCode==Keys.Enter&&!e.Shift)
+			{
+				e.SuppressKeyPress=true;
+				this.button1.PerformClick();
 			}
 		}
 
