@@ -45,6 +45,22 @@ public class client
 		return items;
 	}
 
+	/// <summary>kefu1 of site 1001 takes a new chat of the visitor, then does the job in it</summary>
+	static void chatting(string guest, Action<TalreNixMain, int> job)
+	{
+		TalreNixMain main = ui.open("1001", "kefu1", "111111");
+		try
+		{
+			int charid = ui.newchat("1001", guest);
+			take(main, charid);
+			job(main, charid);
+		}
+		finally
+		{
+			ui.quit(main);
+		}
+	}
+
 	mess last(int charid)
 	{
 		mess[] all = mess.Parse(ch.ReadAllMsgw(charid));
@@ -147,11 +163,8 @@ public class client
 	[Fact]
 	public void a_message_is_sent_in_the_agents_font_and_colour_and_an_empty_one_refused()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		chatting("guest1001a", (main, charid) =>
 		{
-			int charid = ui.newchat("1001", "guest1001a");
-			take(main, charid);
 			FontDialog font = ui.get<FontDialog>(main, "fontDialog");
 			ui.dialog(font, () => { font.Font = new Font("Tahoma", 14, FontStyle.Bold); font.Color = Color.Red; }, "okButton");
 			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
@@ -170,40 +183,26 @@ public class client
 			ui.click(main, "button1_Click");
 			Assert.Equal("不能发送空消息!", ui.messages[ui.messages.Count - 1]);
 			Assert.Equal(sent, mess.Parse(ch.ReadAllMsgw(charid)).Length);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
 	public void a_canned_reply_is_sent_by_double_click()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		chatting("guest1001b", (main, charid) =>
 		{
-			int charid = ui.newchat("1001", "guest1001b");
-			take(main, charid);
 			TreeView tree = ui.get<TreeView>(main, "treeView2");
 			tree.SelectedNode = tree.Nodes[1].Nodes[0];
 			ui.click(main, "treeView2_DoubleClick");
 			Assert.Equal("请提供您的订单号。", System.Web.HttpUtility.UrlDecode(last(charid).Mess));
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
 	public void a_web_page_is_sent_to_the_current_chat_and_an_empty_address_refused()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		chatting("guest1001c", (main, charid) =>
 		{
-			int charid = ui.newchat("1001", "guest1001c");
-			take(main, charid);
 			websender empty = new websender(charid, "kefu1");
 			empty.Show();
 			ui.get<TextBox>(empty, "urlBox").Text = "";
@@ -220,21 +219,14 @@ public class client
 			mess m = last(charid);
 			Assert.Equal(MessType.WebMess, m.messType);
 			Assert.Equal("http://shop.example/item.html", System.Web.HttpUtility.UrlDecode(m.Mess));
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
 	public void a_file_is_uploaded_to_UPLOADURI_and_sent_as_a_file_message()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		chatting("guest1001a", (main, charid) =>
 		{
-			int charid = ui.newchat("1001", "guest1001a");
-			take(main, charid);
 			string upload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_quavaTia/example/upload");
 			int before = Directory.GetFiles(upload, "*.rar").Length;
 			string path = Path.Combine(Path.GetTempPath(), "报价单.rar");
@@ -247,11 +239,7 @@ public class client
 			Assert.Equal(MessType.FileMess, m.messType);
 			Assert.EndsWith("/报价单.rar", System.Web.HttpUtility.UrlDecode(m.Mess));
 			Assert.Contains("向用户传送文件:报价单.rar", ui.get<RichTextBox>(main, "richTextBox1").Text);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]

@@ -135,10 +135,7 @@ namespace chatserver
 		{
 			lock (store.data)
 			{
-				DataSet ds = new DataSet("shotcut");
-				ds.Tables.Add(store.site("messtype", webid));
-				ds.Tables.Add(store.site("mess", webid));
-				return ds;
+				return store.site(webid, "messtype", "mess");
 			}
 		}
 
@@ -159,8 +156,7 @@ namespace chatserver
 		{
 			lock (store.data)
 			{
-				DataSet ds = new DataSet("custser");
-				ds.Tables.Add(store.site("custser", webid));
+				DataSet ds = store.site(webid, "custser");
 				ds.Tables[0].Columns.Remove("online");
 				return ds;
 			}
@@ -231,9 +227,7 @@ namespace chatserver
 		{
 			lock (store.data)
 			{
-				DataSet ds = new DataSet("clientset");
-				ds.Tables.Add(store.site("clientset", webid));
-				return ds;
+				return store.site(webid, "clientset");
 			}
 		}
 
@@ -253,9 +247,7 @@ namespace chatserver
 		{
 			lock (store.data)
 			{
-				DataSet ds = new DataSet("leaveword");
-				ds.Tables.Add(store.site("leaveword", webid));
-				return ds;
+				return store.site(webid, "leaveword");
 			}
 		}
 	}

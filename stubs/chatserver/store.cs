@@ -75,20 +75,17 @@ namespace chatserver
 			return max == DBNull.Value ? 1 : (int)max + 1;
 		}
 
-		/// <summary>the site's rows of a table, without the webid column</summary>
-		public static DataTable site(string table, string webid)
+		/// <summary>the site's rows of the tables, without their webid column</summary>
+		public static DataSet site(string webid, params string[] tables)
 		{
-			DataTable t = data.Tables[table];
-			string[] cols = new string[t.Columns.Count - 1];
-			int i = 0;
-			foreach (DataColumn c in t.Columns)
+			DataSet ds = new DataSet(tables[0]);
+			foreach (string table in tables)
 			{
-				if (c.ColumnName != "webid")
-				{
-					cols[i++] = c.ColumnName;
-				}
+				DataTable t = new DataView(data.Tables[table], "webid=" + q(webid), "", DataViewRowState.CurrentRows).ToTable(table);
+				t.Columns.Remove("webid");
+				ds.Tables.Add(t);
 			}
-			return new DataView(t, "webid=" + q(webid), "", DataViewRowState.CurrentRows).ToTable(table, false, cols);
+			return ds;
 		}
 
 		/// <summary>replaces the site's rows of a table with the current rows of the one sent;
