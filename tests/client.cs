@@ -125,8 +125,7 @@ public class client
 			bool alerted = false;
 			ui.on<alert>(a => { alerted = true; ui.get<Button>(a, "button1").PerformClick(); });
 			main.WindowState = FormWindowState.Minimized;
-			ui.pump(() => false, 2);
-			Assert.Equal(FormWindowState.Minimized, main.WindowState);
+			ui.pump(() => main.WindowState == FormWindowState.Minimized);
 			ui.newchat("1001", "guest1001b");
 			ui.pump(() => alerted && main.WindowState == FormWindowState.Normal);
 		}

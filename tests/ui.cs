@@ -83,8 +83,7 @@ static class ui
 		DateTime end = DateTime.Now.AddSeconds(seconds);
 		while (!cond())
 		{
-			if (DateTime.Now > end) Assert.True(seconds < 10, "timed out");
-			if (DateTime.Now > end) return;
+			Assert.True(DateTime.Now < end, "timed out");
 			Application.DoEvents();
 			System.Threading.Thread.Sleep(50);
 		}
