@@ -35,7 +35,7 @@ public class admin
 	[Fact]
 	public void adminClient_adds_an_agent_who_can_then_log_in_and_removes_one()
 	{
-		CSService cs = new CSService { Url = new VelviDex.TradCH.CHService().Url.Replace("CHService", "CSService") };
+		CSService cs = ui.cs();
 		string name = "kefu" + DateTime.Now.Ticks;
 		adminClient f = new adminClient("1002");
 		DataSet ds = shown(f);

@@ -2,11 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using VelviDex;
 using VelviDex.COM;
 using VelviDex.TradCH;
-using VelviDex.TradCS;
 using Xunit;
 
 /// <summary>the agent's chat jobs in the main window, against the chat server stand-in</summary>
@@ -26,7 +26,7 @@ public class client
 		ui.get<TabControl>(main, "tabControl1").SelectedIndex = 1;
 		ListView list = ui.get<ListView>(main, "listView1");
 		ListViewItem item = null;
-		ui.pump(() => (item = Array.Find(Items(list), i => i.SubItems[1].Text == charid.ToString())) != null);
+		ui.pump(() => (item = list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems[1].Text == charid.ToString())) != null);
 		return item;
 	}
 
@@ -36,13 +36,6 @@ public class client
 		listed(main, charid).Selected = true;
 		ui.click(main, "menuItem8_Click");
 		Assert.Equal(charid, main.charid);
-	}
-
-	static ListViewItem[] Items(ListView list)
-	{
-		ListViewItem[] items = new ListViewItem[list.Items.Count];
-		list.Items.CopyTo(items, 0);
-		return items;
 	}
 
 	/// <summary>kefu1 of site 1001 takes a new chat of the visitor, then does the job in it</summary>
@@ -138,7 +131,7 @@ public class client
 	[Fact]
 	public void taking_a_chat_shows_the_visitors_messages_in_their_colours()
 	{
-		Assert.True(new CSService { Url = ch.Url.Replace("CHService", "CSService") }.CustSer_start("1001", "kefu1", "111111", ""));
+		Assert.True(ui.cs().CustSer_start("1001", "kefu1", "111111", ""));
 		TalreNixMain main = ui.open("1001", "kefu2", "222222");
 		try
 		{

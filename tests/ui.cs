@@ -52,11 +52,6 @@ static class ui
 		return (T)o.GetType().GetProperty(name, all).GetValue(o, null);
 	}
 
-	public static void set(object o, string name, object v)
-	{
-		o.GetType().GetField(name, all).SetValue(o, v);
-	}
-
 	/// <summary>calls an event handler or other private method</summary>
 	public static void call(object o, string name, params object[] args)
 	{
@@ -78,9 +73,9 @@ static class ui
 	}
 
 	/// <summary>runs the message loop until cond holds</summary>
-	public static void pump(Func<bool> cond, int seconds = 20)
+	public static void pump(Func<bool> cond)
 	{
-		DateTime end = DateTime.Now.AddSeconds(seconds);
+		DateTime end = DateTime.Now.AddSeconds(20);
 		while (!cond())
 		{
 			Assert.True(DateTime.Now < end, "timed out");
@@ -148,6 +143,12 @@ static class ui
 	public static void file(FileDialog d, string path)
 	{
 		dialog(d, () => get<ComboBox>(d, "fileNameComboBox").Text = path, "openSaveButton");
+	}
+
+	/// <summary>the login's service, at the address that the login takes from the settings</summary>
+	public static VelviDex.TradCS.CSService cs()
+	{
+		return new VelviDex.TradCS.CSService { Url = ConfigurationSettings.AppSettings["VelviDex.TradCS.CSService"] };
 	}
 
 	/// <summary>opens the main window as the program does, logging in through the login dialog</summary>
