@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -96,13 +95,15 @@ public class client
 	}
 
 	[Fact]
-	public void cancelling_the_login_ends_no_session()
+	public void cancelling_the_login_closes_the_window_with_no_session_and_no_polling()
 	{
-		TalreNixMain main = new TalreNixMain();
 		int shown = ui.messages.Count;
-		ui.call(main, "TalreNixMain_Closing", main, new CancelEventArgs());
+		ui.on<login>(l => ui.get<Button>(l, "button2").PerformClick());
+		TalreNixMain main = new TalreNixMain();
+		main.Show();
+		ui.pump(() => main.IsDisposed);
+		Assert.Null(ui.get<object>(main, "bS"));
 		Assert.Equal(shown, ui.messages.Count);
-		main.Dispose();
 	}
 
 	[Fact]

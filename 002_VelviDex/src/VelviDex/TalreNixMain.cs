@@ -646,7 +646,9 @@ namespace VelviDex
 					loginui.Close();
 					this.Width=0;
 					this.Height=0;
-					Application.Exit();
+					// closed once it is made: Mono's form can't be closed while Load runs
+					this.BeginInvoke(new MethodInvoker(this.Close));
+					return;
 				}
 				else
 				{
