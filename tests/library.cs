@@ -41,10 +41,13 @@ public class library
 	public void executeofReader_reads_the_rows()
 	{
 		SqlDataReader r = new reader().executeofReader("SELECT title FROM note WHERE id = 2");
+		SqlConnection connection = ui.get<SqlConnection>(r, "_connection");
 		Assert.True(r.Read());
 		Assert.Equal("second note", r.GetString(0));
 		Assert.False(r.Read());
+		// closing the reader closes its connection, which goes back to the pool
 		r.Close();
+		Assert.Equal(ConnectionState.Closed, connection.State);
 	}
 
 	[Fact]
@@ -66,6 +69,12 @@ public class library
 		string name = Encoding.UTF8.GetString(new WebClient().UploadFile(ConfigurationSettings.AppSettings["UPLOADURI"], path));
 		Assert.Matches("^[0-9]+\\.tmp$", name);
 		Assert.Equal(File.ReadAllText(path), File.ReadAllText(example + "upload/" + name));
+		// a page that the web server would run is not saved
+		string page = Path.ChangeExtension(path, ".aspx");
+		File.Move(path, page);
+		int before = Directory.GetFiles(example + "upload").Length;
+		Assert.Equal("上传失败", Encoding.UTF8.GetString(new WebClient().UploadFile(ConfigurationSettings.AppSettings["UPLOADURI"], page)));
+		Assert.Equal(before, Directory.GetFiles(example + "upload").Length);
 	}
 
 	[Fact]

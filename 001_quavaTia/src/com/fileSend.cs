@@ -9,6 +9,8 @@ namespace quavaTia.com
 	public class fileSend
 	{
 		private string _filepath = "";
+		//网站服务器会当作程序执行的文件后缀
+		private static string[] scriptSufix = new string[]{"aspx","asmx","ashx","ascx","asax","axd","asp","asa","cer","cshtml","vbhtml","svc","rem","soap","config","master"};
 		public string filepath
 		{
 			get
@@ -53,6 +55,10 @@ namespace quavaTia.com
 				//解析文件名得到文件后缀
 				sufixList = filename.Split(new char[1]{'.'});
 				sufix = sufixList[sufixList.Length-1];
+				if(Array.IndexOf(scriptSufix, sufix.Trim().ToLower()) >= 0)
+				{
+					throw new Exception("不能上传的文件类型:" + sufix);
+				}
 
 				//用当前时间构造新的文件名
 				filetime= DateTime.Now.Ticks.ToString();

@@ -44,6 +44,7 @@ namespace quavaTia.dao
 			}
 			catch(Exception ex)
 			{
+				cmd.Connection.Close();
                 Debug.myDebug.debug(sql + ":\n" + ex.Message);
 				throw ex;
 			}

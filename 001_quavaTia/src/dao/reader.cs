@@ -41,6 +41,7 @@ namespace quavaTia.dao
 			}
 			catch(Exception ex)
 			{
+				ccn.connection.Close();
 				Debug.myDebug.debug(sql + ":\n"+ ex.Message);
 				throw ex;
 			}
@@ -62,11 +63,12 @@ namespace quavaTia.dao
 			try
 			{
 				ccn.connection.Open();
-				SqlDataReader reader=cmd.ExecuteReader();
+				SqlDataReader reader=cmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 				return reader;
 			}
 			catch(Exception ex)
 			{
+				ccn.connection.Close();
                 Debug.myDebug.debug(sql + ":\n" + ex.Message);
 				throw ex;
 			}
