@@ -107,6 +107,40 @@ public class client
 	}
 
 	[Fact]
+	public void a_window_that_fails_to_load_tells_why_and_closes()
+	{
+		int shown = ui.messages.Count;
+		ui.on<login>(l =>
+		{
+			ui.get<TextBox>(l, "webidBox").Text = "1001";
+			ui.get<TextBox>(l, "usernameBox").Text = "kefu2";
+			ui.get<TextBox>(l, "passwordBox").Text = "222222";
+			ui.click(l, "button1_Click");
+		});
+		TalreNixMain main = new TalreNixMain();
+		ui.get<CHService>(main, "ch").Url = "http://127.0.0.1:1/chat/CHService.asmx";
+		main.Show();
+		ui.pump(() => main.IsDisposed);
+		Assert.Contains("网络故障", ui.messages[ui.messages.Count - 1]);
+		Assert.Equal(shown + 2, ui.messages.Count);
+	}
+
+	[Fact]
+	public void polling_goes_on_after_a_failed_call()
+	{
+		server s = new server("1001", "kefu1", -1);
+		bool listed = false;
+		s.onUserlistDatato += users => listed = true;
+		CHService service = ui.get<CHService>(s, "ch");
+		string url = service.Url;
+		service.Url = "http://127.0.0.1:1/chat/CHService.asmx";
+		ui.call(s, "refush", new object[] { null });
+		service.Url = url;
+		ui.pump(() => listed);
+		ui.get<System.Threading.Timer>(s, "timer1").Dispose();
+	}
+
+	[Fact]
 	public void waiting_chats_are_listed_and_the_minimised_window_alerts()
 	{
 		TalreNixMain main = ui.open("1001", "kefu1", "111111");
@@ -146,6 +180,13 @@ public class client
 			transcript.Select(transcript.Text.IndexOf("红色的问候"), 2);
 			Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), transcript.SelectionColor.ToArgb());
 			Assert.True(transcript.SelectionFont.Bold);
+			int other = ui.newchat("1001", "guest1001b");
+			ListViewItem item = listed(main, other);
+			Assert.True(ch.receiveClient(other, "kefu1", "1001"));
+			item.Selected = true;
+			ui.click(main, "menuItem8_Click");
+			Assert.Equal(charid, main.charid);
+			Assert.Equal("guest1001c", ui.get<user>(main, "_currentuser").username);
 		}
 		finally
 		{

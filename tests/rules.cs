@@ -10,6 +10,7 @@ public class rules
 	public void isHasChange_tells_users_who_came_left_or_changed()
 	{
 		userlist list = new userlist();
+		Assert.False(list.checkauserIsonline(1));
 		Assert.True(list.isHasChange(new string[] { "a|False|1|等待|False", "b|False|2|等待|False" }));
 		Assert.True(list.haveuser);
 		Assert.Equal(2, list.messlist.Length);
@@ -35,6 +36,15 @@ public class rules
 		Assert.Contains("a", list.NewMess[0].Mess);
 		Assert.False(list.checkNewMess(2));
 		Assert.Empty(list.NewMess);
+	}
+
+	[Fact]
+	public void del_auser_removes_the_user_of_that_chat()
+	{
+		singletonDS.init.addusers(new string[] { "a|False|1|等待|False", "b|False|2|等待|False" });
+		Assert.Equal(0, singletonDS.init.del_auser(1));
+		Assert.Equal(1, singletonDS.init.del_auser(1));
+		Assert.Equal("b", singletonDS.init.Tables["userlist"].Rows[0]["username"]);
 	}
 
 	[Fact]

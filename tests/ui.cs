@@ -40,6 +40,8 @@ static class ui
 		RuntimeHelpers.RunClassConstructor(typeof(System.Web.HttpRuntime).TypeHandle);
 		settings.SetValue(null, s);
 		manager.SetValue(null, m);
+		// the program logs its errors to err/err.txt beside the exe, here the test host
+		System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.StartupPath, "err"));
 	}
 
 	public static T get<T>(object o, string name)

@@ -186,7 +186,7 @@ namespace VelviDex.COM
             byte R = c.R;
             byte G = c.G;
             byte B = c.B;
-            return string.Format("#{0:X}{1:X}{2:X}", R, G, B);
+            return string.Format("#{0:X2}{1:X2}{2:X2}", R, G, B);
         }
         private Color Chtmltortf()
         {
@@ -239,6 +239,10 @@ namespace VelviDex.COM
         private Font FhtmlTortf()
         {
             FontStyle fs = (this._B) ? FontStyle.Bold : FontStyle.Regular;
+            if (this._U)
+            {
+                fs |= FontStyle.Underline;
+            }
             return new Font("Tahoma", this._size, fs, GraphicsUnit.Point);
         }
         private void doMess()

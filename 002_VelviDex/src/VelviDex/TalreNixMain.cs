@@ -682,6 +682,9 @@ namespace VelviDex
 			catch(Exception ee)
 			{
 				Err.bugRecorder.debug(ee.Message);
+				// without its server and message writer the window can't work: close it once it is made
+				MessageBox.Show(ee.Message);
+				this.BeginInvoke(new MethodInvoker(this.Close));
 			}
 		}
 	
@@ -953,6 +956,10 @@ namespace VelviDex
 							MessageBox.Show("上传文件出错:"+"\r"+webex.Message );
 							return ;
 						}
+						finally
+						{
+							wc.Dispose();
+						}
 						//只显示发送客户文件成功共享给客服一份
 						string[] v = textboxfilename.Split('\\','/');
 						mess tempM = new mess("向用户传送文件:"+v[v.Length-1]);
@@ -992,9 +999,9 @@ namespace VelviDex
 		}
 		private void receiveclient(string clientname, int charid,string status)
 		{
-			// _currentuser is replaced, and the transcript cleared, even when the claim below
-			// fails.
-			_currentuser = new VelviDex.COM.user(clientname,status,charid);
+			// The transcript is cleared even when the claim below fails; _currentuser is replaced
+			// only when this agent holds the chat.
+			VelviDex.COM.user client = new VelviDex.COM.user(clientname,status,charid);
 			//如果当前的对话用户就是等待的客户
 			this.richTextBox1.Text="";
 			this.tabControl2.SelectedIndex=0;
@@ -1004,6 +1011,7 @@ namespace VelviDex
 			bool isContain = CLlist.checkIsRec(charid);
 			
 			if(isContain){
+				_currentuser = client;
 				this._charid =charid;
 				this.messWriter.charid =charid;
 				this.bS.currentuser=_currentuser;
@@ -1020,6 +1028,7 @@ namespace VelviDex
 				// become able to write.
 				if(this.ch.receiveClient(charid,this._username,this._webid))
 				{
+					_currentuser = client;
 					this._charid =charid;
 					this.messWriter.charid =this._charid;
 					this.bS.currentuser=_currentuser;
@@ -1065,10 +1074,19 @@ namespace VelviDex
 			this.Closing-=new System.ComponentModel.CancelEventHandler(this.TalreNixMain_Closing);
 			// Cancelling the login leaves no agent's session to end.
 			if(!_islogin) return;
-			if(ch.CustSer_end(_webid,_username))
-				Application.Exit();
-			else
-				MessageBox.Show("网络故障;技术人员已经捕捉到!我们会尽\n快处理,敬请谅解!");
+			try
+			{
+				if(ch.CustSer_end(_webid,_username))
+				{
+					Application.Exit();
+					return;
+				}
+			}
+			catch(System.Net.WebException ee)
+			{
+				Err.bugRecorder.debug("结束客服:"+ee.Message);
+			}
+			MessageBox.Show("网络故障;技术人员已经捕捉到!我们会尽\n快处理,敬请谅解!");
 		}
 
 		private void t1_Tick(object sender, System.EventArgs e)
@@ -1149,6 +1167,13 @@ namespace VelviDex
 		{
 			if(tabControl2.SelectedIndex==1)
 			{
+				// back on the tab: the list, its timer and service are there already
+				if(t1!=null)
+				{
+					t1.Interval=100;
+					t1.Start();
+					return;
+				}
 				lvOnlineGuest = new ListView();
 				this.onlineGuest.Controls.Add(this.lvOnlineGuest);
 				lvOnlineGuest.Dock =DockStyle.Fill;

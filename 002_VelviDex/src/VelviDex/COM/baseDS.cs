@@ -63,6 +63,7 @@ namespace VelviDex.COM
             ulist[1]   = new DataColumn("username",typeof(string));
             ulist[2] = new DataColumn("status",typeof(string));
             userlist.Columns.AddRange(ulist);
+            userlist.PrimaryKey = new DataColumn[] { ulist[0] };
             return userlist;
         } 
 	}

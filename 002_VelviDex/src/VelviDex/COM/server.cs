@@ -38,7 +38,7 @@ namespace VelviDex.COM
             int refushtime = int.Parse(m);
             initstaArr();
             TimerCallback timerDelegate = new TimerCallback(refush);//创建刷新委托
-            timer1 = new System.Threading.Timer(timerDelegate, null, 3000, 3000);//创建定时器
+            timer1 = new System.Threading.Timer(timerDelegate, null, refushtime, refushtime);//创建定时器
             set_Status(4);//连接状态>>当前无客户
         }
         /// <summary>
@@ -48,7 +48,7 @@ namespace VelviDex.COM
         private void refush(object state)
         {
             int tempSecond = 0;
-            startTime =  DateTime.Now.Millisecond;
+            startTime = Environment.TickCount;
             try
             {
                 AsyncCallback cbuser = new AsyncCallback(douserlistcb);
@@ -76,7 +76,7 @@ namespace VelviDex.COM
                     isReBack = false;
                     ch.BeginReadlastMsgw(_currentuser.charid, 0, cbmess, ch);
                 }
-                tempSecond = DateTime.Now.Millisecond;
+                tempSecond = Environment.TickCount;
                 tempSecond = tempSecond - startTime;
                 _tempTimespan = tempSecond;
             }
@@ -101,6 +101,7 @@ namespace VelviDex.COM
             }
             catch (Exception e)
             {
+                isReBack = true;
                 bugRecorder.debug("用户列表数据" + e.Message);
             }
         }
@@ -125,6 +126,7 @@ namespace VelviDex.COM
             }
             catch (Exception e)
             {
+                isReBack = true;
                 bugRecorder.debug("信息数据" + e.Message);
             }
         }

@@ -29,11 +29,11 @@ namespace VelviDex.COM
             _username = username;
             _charid = charid;
             string m = ConfigurationSettings.AppSettings["refushTimespan"];
-            int refushtime = int.Parse(m);
+            refushtime = int.Parse(m);
             cbmess = new AsyncCallback(domesscb);
             cbuser = new AsyncCallback(douserlistcb);
             initstaArr();
-			threadserver = new  Thread(new ThreadStart (refush));
+			threadserver = new  Thread(new ThreadStart (run));
 		}
         internal void start()
         {
@@ -45,10 +45,24 @@ namespace VelviDex.COM
         }
         internal void stop()
         {
+            running = false;
             threadserver.Join();
         }
         #region 刷新功能
 
+        private int refushtime;
+        private bool running = true;
+        /// <summary>
+        /// 每隔 refushTimespan 毫秒刷新一次, 直到 stop
+        /// </summary>
+        private void run()
+        {
+            while (running)
+            {
+                refush();
+                Thread.Sleep(refushtime);
+            }
+        }
         private void refush()
         {
             startTime = DateTime.Now ;
@@ -94,6 +108,7 @@ namespace VelviDex.COM
             }
             catch (Exception e)
             {
+                isReBack = true;
                 bugRecorder.debug("用户列表数据" + e.Message);
             }
         }
@@ -113,6 +128,7 @@ namespace VelviDex.COM
             }
             catch (Exception e)
             {
+                isReBack = true;
                 bugRecorder.debug("信息数据" + e.Message);
                 return;
             }

@@ -12,7 +12,7 @@ namespace VelviDex.COM
 		}
 
         private static singletonDS _init;
-        internal singletonDS init
+        internal static singletonDS init
         {
             get
             {

@@ -7,7 +7,7 @@ namespace VelviDex.COM
 	/// </summary>
 	public class userlist
 	{
-        private user[] _userlist;
+        private user[] _userlist = new user[0];
         private mess[] _messlist;
         private mess[] _aboutNewMessList;
         internal string aboutNewMess

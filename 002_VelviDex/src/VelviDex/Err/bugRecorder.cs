@@ -27,13 +27,15 @@ namespace VelviDex.Err
 
         internal static void debug(string s, string filename)
         {
-            StreamWriter sw = new StreamWriter(filename, true);
-            sw.Write("\nDordazo Err Recorder System ,EMAIL:errors@mail.example; MSN:errors@messenger.example\n");
-            sw.WriteLine("出错时间{0}", DateTime.Now);
-            sw.WriteLine("{0}", s);
-            sw.WriteLine("-------------------------------------------");
-            sw.Flush();
-            sw.Close(); 
+            using (StreamWriter sw = new StreamWriter(filename, true))
+            {
+                sw.Write("\nDordazo Err Recorder System ,EMAIL:errors@mail.example; MSN:errors@messenger.example\n");
+                sw.WriteLine("出错时间{0}", DateTime.Now);
+                sw.WriteLine("{0}", s);
+                sw.WriteLine("-------------------------------------------");
+                sw.Flush();
+                sw.Close(); 
+            }
         }
 	}
 }
