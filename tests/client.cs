@@ -12,6 +12,8 @@ using Xunit;
 public class client
 {
 	CHService ch;
+	/// <summary>the chat service at a port where nothing answers: the network is down</summary>
+	const string closed = "http://127.0.0.1:1/chat/CHService.asmx";
 
 	public client()
 	{
@@ -110,16 +112,7 @@ public class client
 	public void a_window_that_fails_to_load_tells_why_and_closes()
 	{
 		int shown = ui.messages.Count;
-		ui.on<login>(l =>
-		{
-			ui.get<TextBox>(l, "webidBox").Text = "1001";
-			ui.get<TextBox>(l, "usernameBox").Text = "kefu2";
-			ui.get<TextBox>(l, "passwordBox").Text = "222222";
-			ui.click(l, "button1_Click");
-		});
-		TalreNixMain main = new TalreNixMain();
-		ui.get<CHService>(main, "ch").Url = "http://127.0.0.1:1/chat/CHService.asmx";
-		main.Show();
+		TalreNixMain main = ui.open("1001", "kefu2", "222222", m => ui.get<CHService>(m, "ch").Url = closed);
 		ui.pump(() => main.IsDisposed);
 		Assert.Contains("网络故障", ui.messages[ui.messages.Count - 1]);
 		Assert.Equal(shown + 2, ui.messages.Count);
@@ -133,7 +126,7 @@ public class client
 		s.onUserlistDatato += users => listed = true;
 		CHService service = ui.get<CHService>(s, "ch");
 		string url = service.Url;
-		service.Url = "http://127.0.0.1:1/chat/CHService.asmx";
+		service.Url = closed;
 		ui.call(s, "refush", new object[] { null });
 		service.Url = url;
 		ui.pump(() => listed);

@@ -153,8 +153,9 @@ static class ui
 		return new VelviDex.TradCS.CSService { Url = ConfigurationSettings.AppSettings["VelviDex.TradCS.CSService"] };
 	}
 
-	/// <summary>opens the main window as the program does, logging in through the login dialog</summary>
-	public static TalreNixMain open(string webid, string agent, string password)
+	/// <summary>opens the main window as the program does, logging in through the login dialog;
+	/// before, if given, is done to the window before it loads</summary>
+	public static TalreNixMain open(string webid, string agent, string password, Action<TalreNixMain> before = null)
 	{
 		on<login>(l =>
 		{
@@ -164,6 +165,7 @@ static class ui
 			click(l, "button1_Click");
 		});
 		TalreNixMain main = new TalreNixMain();
+		if (before != null) before(main);
 		main.Show();
 		return main;
 	}
