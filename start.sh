@@ -6,7 +6,7 @@ ROOT=$(pwd)
 dotnet build VelviDex.sln -v q -nologo || exit 1
 stubs/stubs.sh start || exit 1
 trap '"$ROOT/stubs/stubs.sh" stop' EXIT
-cd 002_VelviDex/bin/Debug
+cd VelviDex/bin/Debug
 if [ -n "$DISPLAY" ]; then
 	MONO_IOMAP=all mono VelviDex.exe
 else

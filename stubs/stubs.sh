@@ -2,7 +2,7 @@
 # Starts or stops the stand-ins, all on 127.0.0.1 (see README.md):
 #   the SQL Server stand-in (stubs/sqlserver) on 14330, seeded with quavaTia's example schema;
 #   fastcgi-mono-server4 on 19000 serving the chat server stand-in (stubs/chatserver) at /chat
-#   and quavaTia's example (001_quavaTia/example) at /quavaTia; nginx on 18080 in front of it.
+#   and quavaTia's example (quavaTia/example) at /quavaTia; nginx on 18080 in front of it.
 # usage: stubs/stubs.sh start|stop   (after dotnet build)
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 RUN=/tmp/velvidex-stubs
@@ -10,9 +10,9 @@ case "$1" in
 start)
 	"$0" stop
 	mkdir -p $RUN
-	dotnet "$ROOT/stubs/sqlserver/bin/sqlserver.dll" 14330 "$ROOT/001_quavaTia/example/schema.sql" > $RUN/sqlserver.log 2>&1 &
+	dotnet "$ROOT/stubs/sqlserver/bin/sqlserver.dll" 14330 "$ROOT/quavaTia/example/schema.sql" > $RUN/sqlserver.log 2>&1 &
 	echo $! > $RUN/sqlserver.pid
-	MONO_IOMAP=all fastcgi-mono-server4 /applications=/chat:"$ROOT/stubs/chatserver/",/quavaTia:"$ROOT/001_quavaTia/example/" \
+	MONO_IOMAP=all fastcgi-mono-server4 /applications=/chat:"$ROOT/stubs/chatserver/",/quavaTia:"$ROOT/quavaTia/example/" \
 		/socket=tcp:127.0.0.1:19000 > $RUN/fastcgi.log 2>&1 &
 	echo $! > $RUN/fastcgi.pid
 	nginx -p $RUN/ -c "$ROOT/stubs/nginx.conf" || exit 1

@@ -254,7 +254,7 @@ public class client
 	{
 		chatting("guest1001a", (main, charid) =>
 		{
-			string upload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_quavaTia/example/upload");
+			string upload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../quavaTia/example/upload");
 			int before = Directory.GetFiles(upload, "*.rar").Length;
 			string path = Path.Combine(Path.GetTempPath(), "报价单.rar");
 			File.WriteAllText(path, "quote");

@@ -13,7 +13,7 @@ using Xunit;
 /// <summary>quavaTia's jobs: the dao against the SQL Server stand-in, the upload and the log through the example page</summary>
 public class library
 {
-	string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_quavaTia/example/");
+	string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../quavaTia/example/");
 
 	public library()
 	{
