@@ -35,7 +35,7 @@ public class client
 	static void take(TalreNixMain main, int charid)
 	{
 		listed(main, charid).Selected = true;
-		ui.click(main, "menuItem8_Click");
+		ui.click(main, "menuItem_receiveuser_Click");
 		Assert.Equal(charid, main.charid);
 	}
 
@@ -177,7 +177,7 @@ public class client
 			ListViewItem item = listed(main, other);
 			Assert.True(ch.receiveClient(other, "kefu1", "1001"));
 			item.Selected = true;
-			ui.click(main, "menuItem8_Click");
+			ui.click(main, "menuItem_receiveuser_Click");
 			Assert.Equal(charid, main.charid);
 			Assert.Equal("guest1001c", ui.get<user>(main, "_currentuser").username);
 		}

@@ -45,7 +45,7 @@ namespace VelviDex
 		private delegate void databindmessCallBack(string[] arr);
 
 		//便于我们开线程接受信息,但目前不稳定
-		private myThodCallBack DbindDatatoTreeView1;
+		private myThodCallBack DbindDatatoListView1;
 		private delegate void myThodCallBack(string[] arr);
 
 		private string _customerStyle;
@@ -248,7 +248,7 @@ namespace VelviDex
 			this.menuItem8.Enabled = false;
 			this.menuItem8.Index = 0;
 			this.menuItem8.Text = "切换客服";
-			this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click_1);
+			this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click);
 			// 
 			// menuItem9
 			// 
@@ -676,7 +676,7 @@ namespace VelviDex
 				bS.onStatusChange+=new VelviDex.COM.server.setStatus(bS_onStatusChange);
 				bS.onMesslistDatato+=new VelviDex.COM.server.writeMesslisttoControl(bS_onMesslistDatato);
 				//调用父win窗口刷新控件的组件
-				DbindDatatoTreeView1 = new myThodCallBack(this.bindUserlistToListView1);
+				DbindDatatoListView1 = new myThodCallBack(this.bindUserlistToListView1);
 				messWriter=new VelviDex.COM.messwriter(richTextBox1);
 			}
 			catch(Exception ee)
@@ -791,7 +791,7 @@ namespace VelviDex
 					// Invoke runs the list rebuild on the thread that owns the form's controls and
 					// waits for it to finish. This works whether the server event arrives on a
 					// worker thread or on the UI thread.
-					this.Invoke(DbindDatatoTreeView1, objArray);
+					this.Invoke(DbindDatatoListView1, objArray);
 				}
 
 				if (this.WindowState==FormWindowState.Minimized) 
@@ -821,7 +821,7 @@ namespace VelviDex
 
 		}
 
-		private void menuItem8_Click(object sender, System.EventArgs e)
+		private void menuItem_receiveuser_Click(object sender, System.EventArgs e)
 		{
 			listView1.MultiSelect=false;
 			if(listView1.SelectedItems.Count==0)return ;
@@ -844,8 +844,8 @@ namespace VelviDex
 				menuItem_receiveuser.Text="接受用户";
 				// Removing the handler before adding it keeps exactly one handler attached,
 				// however many times the menu pops up.
-				menuItem_receiveuser.Click-=new EventHandler(this.menuItem8_Click);
-				menuItem_receiveuser.Click+=new EventHandler(this.menuItem8_Click);
+				menuItem_receiveuser.Click-=new EventHandler(this.menuItem_receiveuser_Click);
+				menuItem_receiveuser.Click+=new EventHandler(this.menuItem_receiveuser_Click);
 				menuItem_rejectuser.Text="拒绝用户";
 				menuItem_nameduser.Text="建议用户名";
 				this.user_operater.MenuItems.Clear();
@@ -1148,7 +1148,7 @@ namespace VelviDex
 
 
 
-		private void menuItem8_Click_1(object sender, System.EventArgs e)
+		private void menuItem8_Click(object sender, System.EventArgs e)
 		{
 			login l=new login();
 			if(l.ShowDialog(this)==DialogResult.Cancel)

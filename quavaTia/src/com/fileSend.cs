@@ -41,7 +41,7 @@ namespace quavaTia.com
 			{
 				string rootpath = System.Web.HttpRuntime.AppDomainAppPath;
 				string filepath = f.FileName;
-				string[]a1;
+				string[]pathList;
 				string filename;
 				string[] sufixList;
 				string sufix;
@@ -49,8 +49,8 @@ namespace quavaTia.com
 				string fileNS;
 
 				//解析文件路径得到文件
-				a1 = filepath.Split('\\');
-				filename = a1[a1.Length-1];
+				pathList = filepath.Split('\\');
+				filename = pathList[pathList.Length-1];
 
 				//解析文件名得到文件后缀
 				sufixList = filename.Split(new char[1]{'.'});

@@ -17,8 +17,8 @@ namespace VelviDex.COM
         private bool _U;
         private MessType _messType;
         private DateTime _messtime;
-        private string comeN;
-        private string toN;
+        private string _writer;
+        private string _reader;
         private bool _isCanreRead;
         private Font _font;
         private Color _rtfcolor;
@@ -56,13 +56,13 @@ namespace VelviDex.COM
         }
         public string writer
         {
-            get { return comeN; }
-            set { comeN = value; }
+            get { return _writer; }
+            set { _writer = value; }
         }
         public string reader
         {
-            get { return toN; }
-            set { toN = value; }
+            get { return _reader; }
+            set { _reader = value; }
         }
 
         public string html 
@@ -110,8 +110,8 @@ namespace VelviDex.COM
         }
         public mess(string writer, string reader, string color, string mess, int size, bool B, bool U, MessType messType, DateTime messtime)
         {
-            comeN = writer;
-            toN = reader;
+            _writer = writer;
+            _reader = reader;
             _color = color;
             _mess = mess;
             _size = size;
@@ -132,8 +132,8 @@ namespace VelviDex.COM
         /// <param name="mess">消息内容</param>
         public mess(string mess) : this()
         {
-            comeN = "系统消息";
-            this.toN = "";
+            _writer = "系统消息";
+            this._reader = "";
             _rtfcolor = Color.Blue;
             this._mess = mess;
             _font = new Font("Tahoma", 14, FontStyle.Regular, GraphicsUnit.Point);
@@ -148,8 +148,8 @@ namespace VelviDex.COM
         }
         public mess(string writer, Color color, string mess, Font font, MessType messType, DateTime messtime) : this()
         {
-            comeN = writer;
-            toN = "";
+            _writer = writer;
+            _reader = "";
             _rtfcolor = color;
             _mess = mess;
             _font = font;
@@ -253,7 +253,7 @@ namespace VelviDex.COM
                 case MessType.CommentMess:
 
                     timestr = this._messtime.Hour + ":" + this._messtime.Minute + ":" + this._messtime.Second;
-                    this._html ="<font color=#0033cc size=3><B>" + HttpUtility.HtmlEncode(this.comeN) + "</B></font><font color=#888888 size=2>  [" + timestr + "]</font><br>&nbsp;&nbsp;&nbsp;";
+                    this._html ="<font color=#0033cc size=3><B>" + HttpUtility.HtmlEncode(this._writer) + "</B></font><font color=#888888 size=2>  [" + timestr + "]</font><br>&nbsp;&nbsp;&nbsp;";
 
                     this._html += "<font color=\"" + HttpUtility.HtmlAttributeEncode(this._color) + "\" size=" + this._size + ">";
                     if (this._U)
@@ -277,7 +277,7 @@ namespace VelviDex.COM
                     this._html +=  "|" + this._messType;
                     break;
                 case MessType.FileMess:
-                    this._html = "<font color='#000000' size=" + this._size + ">" + HttpUtility.HtmlEncode(this.comeN) + "向您传送文件<a href=\"javascript:window.open('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(this._mess)) + "','tt','height=0,width=0,menubar=1');history.go(-1);\" style=cursor:hand >保存或打开</a></font>|" + this._messType;
+                    this._html = "<font color='#000000' size=" + this._size + ">" + HttpUtility.HtmlEncode(this._writer) + "向您传送文件<a href=\"javascript:window.open('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(this._mess)) + "','tt','height=0,width=0,menubar=1');history.go(-1);\" style=cursor:hand >保存或打开</a></font>|" + this._messType;
                     break;
                 case MessType.WebMess:
                     this._html = this._mess + "|" + this._messType;

@@ -85,23 +85,23 @@ namespace VelviDex.COM
             }
             return false;
         }
-        private user[] Xuserlist(user[] luser, user[] suser)
+        private user[] exceptuserlist(user[] luser, user[] suser)
         {
             user[] res = new user[luser.Length];
             int p = 0;
-            bool IsExsit;
+            bool isNotIn;
             foreach (user lu in luser)
             {
-                IsExsit=true;
+                isNotIn=true;
                 foreach (user us in suser)
                 {
                     if (lu.charid == us.charid)
                     {
-                        IsExsit = false;
+                        isNotIn = false;
                         break;
                     }
                 }
-                if (IsExsit)
+                if (isNotIn)
                 {
                     res[p] = lu;
                     p++;
@@ -119,8 +119,8 @@ namespace VelviDex.COM
         {
             user[] newlist = builtuserlistfromstringarr(arr == null ? new string[0] : arr);
             user[] oldlist = _userlist == null ? new user[0] : _userlist;
-            user[] comein = Xuserlist(newlist, oldlist);
-            user[] goout = Xuserlist(oldlist, newlist);
+            user[] comein = exceptuserlist(newlist, oldlist);
+            user[] goout = exceptuserlist(oldlist, newlist);
             bool changed = comein.Length > 0 || goout.Length > 0;
             foreach (user nu in newlist)
             {
