@@ -756,7 +756,7 @@ namespace VelviDex
 				// Each entry needs at least four '|' fields: name, a flag compared with "False",
 				// chat id and status. For example, "guest|False|12|waiting" gives the row guest /
 				// 12 / waiting with image 0.
-				string[] s=ss.Split(Convert.ToChar("|"));
+				string[] s=ss.Split('|');
 				li[_i]=new ListViewItem(s[0]);
 				li[_i].SubItems.Add(s[2]);
 				li[_i].SubItems.Add(s[3]);//状态
@@ -786,12 +786,10 @@ namespace VelviDex
 			{//当已经绑定过的对话用户状态发生变化的时候,开彻底刷新对话用户
 				if(this.listView1!=null)
 				{
-					object[]  objArray = new object[1];
-					objArray[0] = userlist;
 					// Invoke runs the list rebuild on the thread that owns the form's controls and
 					// waits for it to finish. This works whether the server event arrives on a
 					// worker thread or on the UI thread.
-					this.Invoke(DbindDatatoListView1, objArray);
+					this.Invoke(DbindDatatoListView1, new object[]{userlist});
 				}
 
 				if (this.WindowState==FormWindowState.Minimized) 
@@ -872,11 +870,8 @@ namespace VelviDex
 			// One flag, isCanWrite, drives the send button, the web and file buttons and whether
 			// sendBox is editable.
 			this.button1.Enabled=_status.isCanWrite ;
-			// Buttons[5] and Buttons[6] are web and file. Separators count as buttons, so
-			// inserting a button in the toolbar shifts these indices and the cases in
-			// toolbar_ButtonClick.
-			this.toolbar.Buttons[6].Enabled=_status.isCanWrite ;
-			this.toolbar.Buttons[5].Enabled=_status.isCanWrite ;
+			this.file.Enabled=_status.isCanWrite ;
+			this.web.Enabled=_status.isCanWrite ;
 			this.sendBox.ReadOnly=!_status.isCanWrite;
 			statusBar1.Panels.Clear();
 			statusBar1.Panels.AddRange(new StatusBarPanel[]{p1,p2});
@@ -1103,7 +1098,7 @@ namespace VelviDex
 			{
 				// Each entry needs at least eight '|' fields. Columns take s[7], s[2], s[6], s[5],
 				// s[3], s[1], s[4] in that order, matching the headers set when the tab is built.
-				string[] s=ss.Split(Convert.ToChar("|"));
+				string[] s=ss.Split('|');
 
 				li[_i]=new ListViewItem(_i.ToString());
 				li[_i].SubItems.Add(s[7]);

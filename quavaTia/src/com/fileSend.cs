@@ -17,8 +17,7 @@ namespace quavaTia.com
 			{
 				if(_filepath == "")
 				{
-					Exception ex = new Exception("no update!");
-					throw ex;
+					throw new Exception("no update!");
 				}
 				return this._filepath;
 			}

@@ -63,8 +63,7 @@ namespace quavaTia.dao
 			try
 			{
 				ccn.connection.Open();
-				SqlDataReader reader=cmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
-				return reader;
+				return cmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
 			}
 			catch(Exception ex)
 			{

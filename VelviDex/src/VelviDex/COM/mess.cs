@@ -183,10 +183,7 @@ namespace VelviDex.COM
         }
         private string ColorToHtmlcolor(Color c)
         {
-            byte R = c.R;
-            byte G = c.G;
-            byte B = c.B;
-            return string.Format("#{0:X2}{1:X2}{2:X2}", R, G, B);
+            return string.Format("#{0:X2}{1:X2}{2:X2}", c.R, c.G, c.B);
         }
         private Color Chtmltortf()
         {
@@ -233,8 +230,7 @@ namespace VelviDex.COM
                     return 0;
                 }
             }
-            int i = 16 * Uri.FromHex(hex[0]) + Uri.FromHex(hex[1]);
-            return i;
+            return 16 * Uri.FromHex(hex[0]) + Uri.FromHex(hex[1]);
         }
         private Font FhtmlTortf()
         {

@@ -47,7 +47,6 @@ namespace VelviDex.COM
         /// <param name="state"></param>
         private void refush(object state)
         {
-            int tempSecond = 0;
             startTime = Environment.TickCount;
             try
             {
@@ -76,9 +75,7 @@ namespace VelviDex.COM
                     isReBack = false;
                     ch.BeginReadlastMsgw(_currentuser.charid, 0, cbmess, ch);
                 }
-                tempSecond = Environment.TickCount;
-                tempSecond = tempSecond - startTime;
-                _tempTimespan = tempSecond;
+                _tempTimespan = Environment.TickCount - startTime;
             }
             catch (Exception e)
             {
