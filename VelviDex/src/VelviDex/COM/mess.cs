@@ -160,7 +160,7 @@ namespace VelviDex.COM
             this._size = (int)font.Size;
             this._B = font.Bold;
             this._U = font.Underline;
-            this._color = string.Format("#{0:X2}{1:X2}{2:X2}", this._rtfcolor.R, this._rtfcolor.G, this._rtfcolor.B);
+            this._color = ColorToHtmlcolor(this._rtfcolor);
         }
         /// <summary>
         /// 解析服务器传回的消息, 一行一条: writer|reader|color|mess|size|B|U|messType|time

@@ -118,7 +118,7 @@ namespace VelviDex.COM
         internal bool isHasChange(string[] arr)
         {
             user[] newlist = builtuserlistfromstringarr(arr == null ? new string[0] : arr);
-            user[] oldlist = _userlist == null ? new user[0] : _userlist;
+            user[] oldlist = _userlist;
             user[] comein = exceptuserlist(newlist, oldlist);
             user[] goout = exceptuserlist(oldlist, newlist);
             bool changed = comein.Length > 0 || goout.Length > 0;
