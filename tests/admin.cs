@@ -61,17 +61,12 @@ public class admin
 		r["MessTypeID"] = 4;
 		ds.Tables["mess"].Rows.Add(r);
 		save(f);
-		TalreNixMain main = ui.open("1002", "service", "333333");
-		try
+		ui.opened("1002", "service", "333333", main =>
 		{
 			TreeNode after = ui.get<TreeView>(main, "treeView2").Nodes[1];
 			Assert.Equal("售后", after.Text);
 			Assert.Equal(text, after.Nodes[after.Nodes.Count - 1].Text);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]

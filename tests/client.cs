@@ -42,17 +42,19 @@ public class client
 	/// <summary>kefu1 of site 1001 takes a new chat of the visitor, then does the job in it</summary>
 	static void chatting(string guest, Action<TalreNixMain, int> job)
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		ui.opened("1001", "kefu1", "111111", main =>
 		{
 			int charid = ui.newchat("1001", guest);
 			take(main, charid);
 			job(main, charid);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
+	}
+
+	/// <summary>clicks the toolbar's button of that index</summary>
+	static void press(TalreNixMain main, int button)
+	{
+		ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
+		ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[button]));
 	}
 
 	mess last(int charid)
@@ -64,19 +66,14 @@ public class client
 	[Fact]
 	public void login_opens_the_main_window_with_the_sites_canned_replies()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		ui.opened("1001", "kefu1", "111111", main =>
 		{
 			Assert.Equal("1001", main.webid);
 			Assert.Equal("kefu1", main.username);
 			TreeView tree = ui.get<TreeView>(main, "treeView2");
 			Assert.Equal("问候", tree.Nodes[0].Text);
 			Assert.Equal("您好，欢迎光临，请问有什么可以帮您？", tree.Nodes[0].Nodes[0].Text);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
@@ -136,8 +133,7 @@ public class client
 	[Fact]
 	public void waiting_chats_are_listed_and_the_minimised_window_alerts()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		ui.opened("1001", "kefu1", "111111", main =>
 		{
 			int charid = ui.newchat("1001", "guest1001a");
 			RichTextBox transcript = ui.get<RichTextBox>(main, "richTextBox1");
@@ -149,19 +145,14 @@ public class client
 			ui.pump(() => main.WindowState == FormWindowState.Minimized);
 			ui.newchat("1001", "guest1001b");
 			ui.pump(() => alerted && main.WindowState == FormWindowState.Normal);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
 	public void taking_a_chat_shows_the_visitors_messages_in_their_colours()
 	{
 		Assert.True(ui.cs().CustSer_start("1001", "kefu1", "111111", ""));
-		TalreNixMain main = ui.open("1001", "kefu2", "222222");
-		try
+		ui.opened("1001", "kefu2", "222222", main =>
 		{
 			int charid = ui.newchat("1001", "guest1001c");
 			Assert.True(ch.WriteMsg(charid, "guest1001c", "#FF0000", 12, true, false, "红色的问候", 0, 0));
@@ -180,11 +171,7 @@ public class client
 			ui.click(main, "menuItem_receiveuser_Click");
 			Assert.Equal(charid, main.charid);
 			Assert.Equal("guest1001c", ui.get<user>(main, "_currentuser").username);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
@@ -194,8 +181,7 @@ public class client
 		{
 			FontDialog font = ui.get<FontDialog>(main, "fontDialog");
 			ui.dialog(font, () => { font.Font = new Font("Tahoma", 14, FontStyle.Bold); font.Color = Color.Red; }, "okButton");
-			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
-			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[1]));
+			press(main, 1);
 			RichTextBox sendBox = ui.get<RichTextBox>(main, "sendBox");
 			sendBox.Text = "hello 访客";
 			ui.call(main, "sendBox_KeyDown", sendBox, new KeyEventArgs(Keys.Enter));
@@ -241,8 +227,7 @@ public class client
 				ui.get<TextBox>(w, "urlBox").Text = "http://shop.example/item.html";
 				ui.click(w, "button1_Click");
 			});
-			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
-			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[5]));
+			press(main, 5);
 			mess m = last(charid);
 			Assert.Equal(MessType.WebMess, m.messType);
 			Assert.Equal("http://shop.example/item.html", System.Web.HttpUtility.UrlDecode(m.Mess));
@@ -254,13 +239,12 @@ public class client
 	{
 		chatting("guest1001a", (main, charid) =>
 		{
-			string upload = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../quavaTia/example/upload");
+			string upload = ui.example + "upload";
 			int before = Directory.GetFiles(upload, "*.rar").Length;
 			string path = Path.Combine(Path.GetTempPath(), "报价单.rar");
 			File.WriteAllText(path, "quote");
 			ui.file(ui.get<OpenFileDialog>(main, "openFileDialog"), path);
-			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
-			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[6]));
+			press(main, 6);
 			Assert.Equal(before + 1, Directory.GetFiles(upload, "*.rar").Length);
 			mess m = last(charid);
 			Assert.Equal(MessType.FileMess, m.messType);
@@ -272,30 +256,23 @@ public class client
 	[Fact]
 	public void the_transcript_is_saved_as_rtf()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		ui.opened("1001", "kefu1", "111111", main =>
 		{
 			ui.get<RichTextBox>(main, "richTextBox1").Text = "hello from kefu1";
 			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rtf");
 			ui.file(ui.get<SaveFileDialog>(main, "saveFileDialog"), path);
-			ToolBar toolbar = ui.get<ToolBar>(main, "toolbar");
-			ui.call(main, "toolbar_ButtonClick", toolbar, new ToolBarButtonClickEventArgs(toolbar.Buttons[3]));
+			press(main, 3);
 			RichTextBox saved = new RichTextBox();
 			saved.LoadFile(path);
 			Assert.StartsWith("{\\rtf", File.ReadAllText(path));
 			Assert.Equal("hello from kefu1", saved.Text.Trim());
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 	[Fact]
 	public void browsing_visitors_are_listed_and_a_double_click_invites_one()
 	{
-		TalreNixMain main = ui.open("1001", "kefu1", "111111");
-		try
+		ui.opened("1001", "kefu1", "111111", main =>
 		{
 			ui.get<TabControl>(main, "tabControl2").SelectedIndex = 1;
 			ListView guests = null;
@@ -307,11 +284,7 @@ public class client
 			string[] now = ch.ListClient("1001", "kefu1");
 			Assert.Equal(before + 1, now.Length);
 			Assert.StartsWith("guest1001c|False|", now[now.Length - 1]);
-		}
-		finally
-		{
-			ui.quit(main);
-		}
+		});
 	}
 
 }

@@ -13,8 +13,6 @@ using Xunit;
 /// <summary>quavaTia's jobs: the dao against the SQL Server stand-in, the upload and the log through the example page</summary>
 public class library
 {
-	string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../quavaTia/example/");
-
 	public library()
 	{
 		ui.watch();
@@ -68,19 +66,19 @@ public class library
 		File.WriteAllText(path, "uploaded " + Guid.NewGuid());
 		string name = Encoding.UTF8.GetString(new WebClient().UploadFile(ConfigurationSettings.AppSettings["UPLOADURI"], path));
 		Assert.Matches("^[0-9]+\\.tmp$", name);
-		Assert.Equal(File.ReadAllText(path), File.ReadAllText(example + "upload/" + name));
+		Assert.Equal(File.ReadAllText(path), File.ReadAllText(ui.example + "upload/" + name));
 		// a page that the web server would run is not saved
 		string page = Path.ChangeExtension(path, ".aspx");
 		File.Move(path, page);
-		int before = Directory.GetFiles(example + "upload").Length;
+		int before = Directory.GetFiles(ui.example + "upload").Length;
 		Assert.Equal("上传失败", Encoding.UTF8.GetString(new WebClient().UploadFile(ConfigurationSettings.AppSettings["UPLOADURI"], page)));
-		Assert.Equal(before, Directory.GetFiles(example + "upload").Length);
+		Assert.Equal(before, Directory.GetFiles(ui.example + "upload").Length);
 	}
 
 	[Fact]
 	public void the_example_page_answers_a_post_without_a_file_with_the_failure_and_logs_it()
 	{
-		string log = example + "Errfolder/err.txt";
+		string log = ui.example + "Errfolder/err.txt";
 		long before = File.Exists(log) ? new FileInfo(log).Length : 0;
 		byte[] answer = new WebClient().UploadValues(ConfigurationSettings.AppSettings["UPLOADURI"], new NameValueCollection { { "x", "1" } });
 		Assert.Equal("上传失败", Encoding.UTF8.GetString(answer));

@@ -28,6 +28,8 @@ public class last : ITestCollectionOrderer
 static class ui
 {
 	const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+	/// <summary>quavaTia's example site, which the web server stand-in serves</summary>
+	public static readonly string example = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../quavaTia/example/");
 
 	static ui()
 	{
@@ -106,7 +108,7 @@ static class ui
 		watcher.Interval = 100;
 		watcher.Tick += delegate
 		{
-			foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? Cast(Application.OpenForms) : new Form[0]))
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 			{
 				if (!f.Visible || !f.Modal) continue;
 				if (f.GetType().Name == "MessageBoxForm")
@@ -123,11 +125,6 @@ static class ui
 			}
 		};
 		watcher.Start();
-	}
-
-	static IEnumerable<Form> Cast(FormCollection forms)
-	{
-		foreach (Form f in forms) yield return f;
 	}
 
 	/// <summary>answers the common dialog's next showing: fills it, then presses the button</summary>
@@ -168,6 +165,20 @@ static class ui
 		if (before != null) before(main);
 		main.Show();
 		return main;
+	}
+
+	/// <summary>opens the main window as open does, does the job in it, then quits it</summary>
+	public static void opened(string webid, string agent, string password, Action<TalreNixMain> job)
+	{
+		TalreNixMain main = open(webid, agent, password);
+		try
+		{
+			job(main);
+		}
+		finally
+		{
+			quit(main);
+		}
 	}
 
 	/// <summary>stops the main window's polling and drops it without ending the agent's session</summary>
